@@ -193,8 +193,8 @@ namespace bravadex
             this.dr = this.dsdrop.Tables[0].NewRow();
             this.dr[0] = "Select";
             this.dsdrop.Tables[0].Rows.InsertAt(this.dr, 0);
-            this.combomaterial.DataSource = this.dsdrop;
-            this.combomaterial.DisplayMember = "Raw_Material.Material_Name";
+            this.combomaterial.DataSource = this.dsdrop.Tables["Raw_Material"];
+            this.combomaterial.DisplayMember = "Material_Name";
         }
         private void showdata()
         {

@@ -60,6 +60,8 @@ namespace bravadex
                 this.adp.SelectCommand = new System.Data.OleDb.OleDbCommand("select * from Raw_Material order by Material_Name");
                 this.adp.SelectCommand.Connection = this.con;
                 this.adp.SelectCommand.ExecuteNonQuery();
+                // The grid binds afresh, or it does not show the rows that this Fill loads.
+                this.dgmaterial.DataSource = null;
                 this.adp.Fill(this.ds, "Raw_Material");
                 this.dgmaterial.DataSource = this.ds;
                 this.dgmaterial.DataMember = "Raw_Material";
