@@ -85,7 +85,7 @@ namespace bravadex
             {
                 this.Watch(form.Show);
                 Assert.Equal(new[] { "Flour:0.25:40:10" }, this.Rows(form, "gridcontent", "Material_Name", "Quantity", "Rate", "Price"));
-                ComboBox combo = (ComboBox)form.Controls.Find("combomaterial", true)[0];
+                ComboBox combo = this.Find<ComboBox>(form, "combomaterial");
                 Assert.Equal(new[] { "Select", "Flour", "Sugar" }, combo.Items.Cast<object>().Select(combo.GetItemText));
                 Assert.Equal("Select", combo.Text);
                 Assert.Empty(this.messages);
@@ -98,8 +98,8 @@ namespace bravadex
             using (Add_Product_Content form = new Add_Product_Content("Cake"))
             {
                 this.Watch(form.Show);
-                TextBox grams = (TextBox)form.Controls.Find("textgm", true)[0];
-                TextBox kilograms = (TextBox)form.Controls.Find("textkg", true)[0];
+                TextBox grams = this.Find<TextBox>(form, "textgm");
+                TextBox kilograms = this.Find<TextBox>(form, "textkg");
                 this.Type(grams, "250");
                 this.Watch(() => kilograms.Focus());
                 Assert.Equal(0.25m, decimal.Parse(kilograms.Text));
@@ -119,7 +119,7 @@ namespace bravadex
             using (Add_Product_Content form = new Add_Product_Content("Cake"))
             {
                 this.Watch(form.Show);
-                ComboBox combo = (ComboBox)form.Controls.Find("combomaterial", true)[0];
+                ComboBox combo = this.Find<ComboBox>(form, "combomaterial");
                 this.Submit(form, "Btnsubmit", "textgm", "100");
                 combo.SelectedIndex = combo.FindStringExact("Flour");
                 this.Submit(form, "Btnsubmit", "textgm", "250");
@@ -139,9 +139,9 @@ namespace bravadex
         {
             for (int i = 0; i < boxesAndTexts.Length; i += 2)
             {
-                this.Type((TextBox)form.Controls.Find(boxesAndTexts[i], true)[0], boxesAndTexts[i + 1]);
+                this.Type(this.Find<TextBox>(form, boxesAndTexts[i]), boxesAndTexts[i + 1]);
             }
-            Button submit = (Button)form.Controls.Find(button, true)[0];
+            Button submit = this.Find<Button>(form, button);
             this.Watch(() =>
             {
                 submit.Focus();
@@ -179,10 +179,14 @@ namespace bravadex
             }
         }
 
+        private T Find<T>(Form form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true)[0];
+        }
+
         private IEnumerable<string> Rows(Form form, string grid, params string[] columns)
         {
-            DataGridView view = (DataGridView)form.Controls.Find(grid, true)[0];
-            return view.Rows.Cast<DataGridViewRow>().Where(row => !row.IsNewRow).Select(row => string.Join(":", columns.Select(column => row.Cells[column].Value)));
+            return this.Find<DataGridView>(form, grid).Rows.Cast<DataGridViewRow>().Where(row => !row.IsNewRow).Select(row => string.Join(":", columns.Select(column => row.Cells[column].Value)));
         }
 
         /// <summary>
