@@ -218,7 +218,7 @@ namespace bravadex
         {
             try
             {
-                if (this.combomaterial.Text == "Select")
+                if (this.combomaterial.Text == "Select" || this.combomaterial.Text == "")
                 {
                     MessageBox.Show("Please Select Valid Material Name");
                 }
@@ -229,8 +229,10 @@ namespace bravadex
                     // is counted in the average.
                     this.con.Open();
                     // Moving focus to textkg raises its Enter handler, which converts the grams
-                    // typed into kilograms and so sets q before price() uses it.
+                    // typed into kilograms. q is then read from that box, so an empty or wrong
+                    // quantity stops the submit here, before the insert.
                     this.textkg.Focus();
+                    this.q = Convert.ToDecimal(this.textkg.Text);
                     this.materialrate();
                     this.price();
                     this.insertdata();
@@ -375,8 +377,7 @@ namespace bravadex
             try
             {
                 // Any edit to the kilograms box writes grams back, for example 0.25 kg becomes
-                // 250.000. q is set only here, so price() uses the last kilogram value that
-                // parsed.
+                // 250.000.
                 this.q = Convert.ToDecimal(this.textkg.Text);
                 this.k = (this.q * 1000m);
                 this.textgm.Text = "" + this.k;

@@ -123,12 +123,14 @@ namespace bravadex
                 this.Submit(form, "Btnsubmit", "textgm", "100");
                 combo.SelectedIndex = combo.FindStringExact("Flour");
                 this.Submit(form, "Btnsubmit", "textgm", "250");
+                this.Submit(form, "Btnsubmit", "textgm", "100");
                 combo.SelectedIndex = combo.FindStringExact("Sugar");
+                this.Submit(form, "Btnsubmit", "textgm", "");
                 this.Submit(form, "Btnsubmit", "textgm", "500");
                 Assert.Equal(new[] { "Flour:0.25:40:10", "Sugar:0.5:120:60" }, this.Rows(form, "gridcontent", "Material_Name", "Quantity", "Rate", "Price"));
                 Assert.Equal(new[] { "Select" }, combo.Items.Cast<object>().Select(combo.GetItemText));
             }
-            Assert.Equal(new[] { "Please Select Valid Material Name", "Record inserted successfully", "Record inserted successfully" }, this.messages);
+            Assert.Equal(new[] { "Please Select Valid Material Name", "Record inserted successfully", "Please Select Valid Material Name", "Input string was not in a correct format.", "Record inserted successfully" }, this.messages);
             Assert.Equal(93.33, this.Sql("select Price from Product_Price where Product_Name = 'Cake'"));
         }
 
