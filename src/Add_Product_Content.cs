@@ -33,7 +33,7 @@ namespace bravadex
         private decimal calculate;
         protected override void Dispose(bool disposing)
         {
-            if (!(!disposing || (this.components == null)))
+            if (disposing && (this.components != null))
             {
                 this.components.Dispose();
             }

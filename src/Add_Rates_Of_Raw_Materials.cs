@@ -128,7 +128,7 @@ namespace bravadex
 
         protected override void Dispose(bool disposing)
         {
-            if (!(!disposing || (this.components == null)))
+            if (disposing && (this.components != null))
             {
                 this.components.Dispose();
             }
