@@ -245,9 +245,9 @@ namespace bravadex
                     this.con.Close();
                 }
             }
-            catch (Exception exception1)
+            catch (Exception exception)
             {
-                MessageBox.Show(exception1.Message);
+                MessageBox.Show(exception.Message);
                 if (this.con.State == System.Data.ConnectionState.Open)
                 {
                     this.con.Close();
