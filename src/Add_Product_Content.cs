@@ -147,7 +147,7 @@ namespace bravadex
             this.PerformLayout();
         }
         private System.ComponentModel.IContainer components = null;
-        private System.Data.OleDb.OleDbConnection con = new System.Data.OleDb.OleDbConnection("Provider = Microsoft.JeT.OLEDB.4.0;Data Source= |DataDirectory|\\Application\\bravadex.mdb;Persist Security Info=True");
+        private System.Data.OleDb.OleDbConnection con = new System.Data.OleDb.OleDbConnection("Provider = Microsoft.Jet.OLEDB.4.0;Data Source= |DataDirectory|\\Application\\bravadex.mdb;Persist Security Info=True");
         private DataTable dt = new DataTable();
         private System.Data.OleDb.OleDbDataAdapter adp = new System.Data.OleDb.OleDbDataAdapter();
         private DataSet ds = new DataSet();
